@@ -252,6 +252,7 @@ public static class Host
         audio.WorkSound = Clip("Work");
         audio.RecSound = Clip("Whistle");
         audio.Source = body.AddComponent<AudioSource>();
+        body.AddComponent<CharacterFootsteps>();
         return member;
     }
 

@@ -145,6 +145,7 @@ public class JobTests
         TextMesh farmer = Day.Find<TextMesh>("FarmerBubble");
         Day.Play("wait 21", "click Scarecrow");
         Day.Until(() => farmer.text == "Still standing guard, old friend?");
+        Assert.Equal(TextAnchor.MiddleLeft, farmer.anchor);
         Day.Until(() => Day.Find<TextMesh>("PartnerBubble").text == "(The crows keep their distance.)");
         Day.Until(() => Day.Find<TextMesh>("PartnerBubble").text == string.Empty);
         Day.Play("click 640 300", "wait 1", "click Scarecrow");
@@ -252,9 +253,9 @@ public class JobTests
     {
         Day.Start(2);
         Camera view = Camera.main;
-        Day.Play("wait 21");
         Vector3 still = view.transform.position;
-        Day.Play("wait 1");
+        Day.Play("wait 21");
+        Assert.NotEqual(-2, hero.transform.position.z);
         Assert.Equal(still, view.transform.position);
 
         Day.Play("click Door", "wait 4");
