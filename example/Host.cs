@@ -36,10 +36,8 @@ public static class Host
         SceneManager.scenes[1] = Intro;
         SceneManager.scenes[2] = Farm;
         SceneManager.scenes[3] = Dinner;
-        Application.quitting -= Quit;
         Application.quitting += Quit;
         quit = false;
-        Time.timeScale = 1;
         Input.mousePosition = new Vector3(640, 360, 0);
         SceneManager.LoadScene(0);
         Run(2 * frame);

@@ -161,11 +161,8 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
 
-        public Shader shader { get; private set; }
-
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
 
         public void SetFloat(int nameID, float value)

@@ -157,21 +157,20 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Moved on the fixed step, without gravity.
+    /// A body of unit mass, moved on the fixed step, without gravity.
     /// </summary>
     public class Rigidbody : Component
     {
         Vector3 m_Acceleration;
         Vector3 m_AngularAcceleration;
 
-        public float mass = 1;
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float maxAngularVelocity = 7;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            m_Acceleration += mode == ForceMode.Acceleration ? force : force / mass;
+            m_Acceleration += force;
         }
 
         /// <summary>
