@@ -64,8 +64,9 @@ public class DialogueChief : MonoBehaviour
         // Only the partner bubble is re-anchored; bubbleFm keeps its own agent.
         bubbleSm.agent = myChat;
 
-        // A new conversation replaces any running one and restarts at its first remark.
-        rX = 0;
+        // A new conversation replaces any running one and restarts at its first remark. While a remark
+        // is still shown, it starts one before, as that bubble's NextRemark then moves it on.
+        rX = talking ? -1 : 0;
     }
 
     private void Talk()
@@ -100,7 +101,8 @@ public class DialogueChief : MonoBehaviour
         else
         {
             // After the last remark, the conversation ends and the partner stays busy for 5 more
-            // seconds.
+            // seconds. A conversation of one remark frees the hero only here.
+            HeroController.singleton.meTalk = false;
             myConversation = null;
             dX = 5.0f;
         }

@@ -12,6 +12,10 @@ public class FamilyClan : SentimentClan
     /// Seconds left before Caroline pulls the current goal's family member over. 0 means idle.
     /// </summary>
     private float CarX;
+    /// <summary>
+    /// The decaroline member whose reach started CarX.
+    /// </summary>
+    private FamilyClan myCaroline;
     public GoalClan myGoal { get; private set; }
     public Vector3 myDestination { get; private set; }
     public bool docked;
@@ -97,10 +101,10 @@ public class FamilyClan : SentimentClan
 
     public void Caroline()
     {
-        // If the hero's current goal is a family member, it walks to the hero, releases its chore
-        // and is marked talking.
+        // If the hero's current goal is still the member that started CarX, it walks to the hero,
+        // releases its chore and is marked talking.
         SentimentClan sentiment = myGoal.GetComponent<SentimentClan>();
-        if (sentiment != null)
+        if (sentiment != null && sentiment == myCaroline)
         {
             FamilyClan family = sentiment.GetComponent<FamilyClan>();
             family.AssignGoal(this, Vector3.zero);
@@ -195,6 +199,7 @@ public class FamilyClan : SentimentClan
                         else
                         {
                             CarX = 10f;
+                            myCaroline = target;
                         }
 
                     }

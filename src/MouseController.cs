@@ -64,8 +64,9 @@ public class MouseController : MonoBehaviour
 		Name();
 
 		// Clicking stays disabled for the first 20 seconds after the level loads; DefineCursor
-		// shows the invalid cursor over the same window.
-		if (Time.timeSinceLevelLoad > 20)
+		// shows the invalid cursor over the same window. The pause menu's time scale of zero
+		// disables it too.
+		if (Time.timeSinceLevelLoad > 20 && Time.timeScale > 0)
 		{
 			MouseClick();
 		}

@@ -136,6 +136,14 @@ public class JobTests
         Assert.Equal("Woodpile", walter.myGoal.name);
         Day.Until(() => walter.myGoal == hero, 11);
         Assert.InRange(Time.time - reached, 9.9f, 10.1f);
+
+        Day.Start(2);
+        walter = Day.Find<FamilyClan>("Walter");
+        Day.Play("wait 21", "click Walter");
+        Day.Until(() => hero.meTalk);
+        Day.Play("wait 7", "click Emily", "wait 3.5");
+        Assert.Equal("Woodpile", walter.myGoal.name);
+        Assert.Equal("Field", Day.Find<FamilyClan>("Emily").myGoal.name);
     }
 
     [Fact]
@@ -143,6 +151,7 @@ public class JobTests
     {
         Day.Start(2);
         TextMesh farmer = Day.Find<TextMesh>("FarmerBubble");
+        Day.Find<SentimentClan>("Scarecrow").dialogue1[1].conversation = new[] { new Conversation { farmer = true, remark = "Grandfather made this one." } };
         Day.Play("wait 21", "click Scarecrow");
         Day.Until(() => farmer.text == "Still standing guard, old friend?");
         Assert.Equal(TextAnchor.MiddleLeft, farmer.anchor);
