@@ -76,8 +76,8 @@ public class FamilyClan : SentimentClan
                 TriggerWalk();
 
                 // Used for Animation purposes...
-                myAnimator.SetBool("IsWorking", onChore);
-                myAnimator.SetBool("IsRecreational", onRecreational);
+                myAnimator.SetBool(Common.IsWorking, onChore);
+                myAnimator.SetBool(Common.IsRecreational, onRecreational);
             }
 
             // Runs once. In phase 2, every member except the hero becomes a talk target again.
@@ -128,7 +128,7 @@ public class FamilyClan : SentimentClan
 
         if (myGoal != null)
         {
-            if (myGoal.gameObject.layer != LayerMask.NameToLayer("Ground"))
+            if (myGoal.gameObject.layer != LayerMask.NameToLayer(Common.Ground))
             {
                 int instanceA = myGoal.GetInstanceID();
                 int instanceB = _goal.GetInstanceID();
@@ -291,7 +291,7 @@ public class FamilyClan : SentimentClan
         {
             // Docked at a non-ground goal, face the goal itself. At a ground point, keep the
             // current facing.
-            if (myGoal.gameObject.layer != LayerMask.NameToLayer("Ground"))
+            if (myGoal.gameObject.layer != LayerMask.NameToLayer(Common.Ground))
             {
                 rotateTo = ComplyElevation(myGoal.transform.position);
             }
@@ -375,7 +375,7 @@ public class FamilyClan : SentimentClan
         // left unchanged.
         Vector3 up = new Vector3(transform.position.x, 7.0f, transform.position.z);
         RaycastHit hit;
-        if (Physics.Raycast(up, Vector3.down, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Ground")))
+        if (Physics.Raycast(up, Vector3.down, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer(Common.Ground)))
         {
             transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
         }
@@ -385,7 +385,7 @@ public class FamilyClan : SentimentClan
     {
         // Walking is detected from movement since the last frame, not from the path.
         onWalk = transform.position == positionOg ? false : true;
-        myAnimator.SetBool("IsWalking", onWalk);
+        myAnimator.SetBool(Common.IsWalking, onWalk);
         positionOg = transform.position;
 
         if (onWalk)

@@ -21,14 +21,14 @@ public class HeroController : FamilyClan
     private void OnTriggerEnter(Collider _trigger)
     {
         // Trigger volumes tagged Zoom switch the camera zoom on entry and off on exit.
-        if (_trigger.gameObject.tag == "Zoom")
+        if (_trigger.gameObject.tag == Common.Zoom)
         {
             ViewController.singleton.DefineZoom(true);
         }
     }
     private void OnTriggerExit(Collider _trigger)
     {
-        if (_trigger.gameObject.tag == "Zoom")
+        if (_trigger.gameObject.tag == Common.Zoom)
         {
             ViewController.singleton.DefineZoom(false);
         }

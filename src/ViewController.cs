@@ -96,7 +96,7 @@ public class ViewController : MonoBehaviour
 		RaycastHit hit;
 
 		// RAY: To infinity in the direction of the layer "Plane," locate ray position.
-		if (Physics.Raycast(ray, out hit, Mathf.Infinity, (1 << LayerMask.NameToLayer("Plane"))))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, (1 << LayerMask.NameToLayer(Common.Plane))))
 		{
 			worldCentre = hit.point;
 		}
@@ -110,7 +110,7 @@ public class ViewController : MonoBehaviour
 		// Casting from the hero's viewport point projects the hero onto the Plane layer the same
 		// way the centre is projected, so both points lie on one surface.
 		ray = Camera.main.ViewportPointToRay(heroVisage);
-		if (Physics.Raycast(ray, out hit, Mathf.Infinity, ( 1 << LayerMask.NameToLayer("Plane") )))
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, ( 1 << LayerMask.NameToLayer(Common.Plane) )))
 		{
 			heroPlane = hit.point;
 		}
