@@ -119,7 +119,6 @@ public class DialogueChief : MonoBehaviour
 
         // True when the hero is nearer the viewport's bottom-left corner. The farmer bubble then
         // takes the left offset and the partner the right.
-        bool perspective = vector1M > vector2M ? false : true;
-        return perspective;
+        return vector1M > vector2M ? false : true;
     }
 }

@@ -130,9 +130,7 @@ public class FamilyClan : SentimentClan
         {
             if (myGoal.gameObject.layer != LayerMask.NameToLayer(Common.Ground))
             {
-                int instanceA = myGoal.GetInstanceID();
-                int instanceB = _goal.GetInstanceID();
-                if (instanceA == instanceB)
+                if (myGoal.GetInstanceID() == _goal.GetInstanceID())
                 {
                     resonance = false;
                 }
@@ -404,8 +402,7 @@ public class FamilyClan : SentimentClan
     protected Vector3 ComplyElevation(Vector3 _coordinate)
     {
         // Keeps the current height, so navmesh corners never cause vertical movement.
-        Vector3 complied = new Vector3(_coordinate.x, transform.position.y, _coordinate.z);
-        return complied;
+        return new Vector3(_coordinate.x, transform.position.y, _coordinate.z);
     }
 
     protected void DrawPath()

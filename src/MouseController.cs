@@ -179,7 +179,7 @@ public class MouseController : MonoBehaviour
 			case GoalClan.GoalGenus.ground:
 			{
 				// EFFECT: Particle flash where the player clicked.
-				GameObject efferation = (GameObject) Instantiate(particleGround, position, Quaternion.identity);
+				GameObject efferation = Instantiate(particleGround, position, Quaternion.identity);
 				// The particle object is removed after 3 seconds so repeated clicks do not
 				// accumulate objects.
 				Destroy(efferation, 3);
