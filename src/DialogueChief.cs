@@ -112,13 +112,13 @@ public class DialogueChief : MonoBehaviour
 
     private bool DefineOrientation()
     {
-        Vector2 vector1 = Camera.main.WorldToViewportPoint(HeroController.singleton.transform.position);
-        float vector1M = (vector1 - Vector2.zero).magnitude;
-        Vector2 vector2 = Camera.main.WorldToViewportPoint(myChat.transform.position);
-        float vector2M = (vector2 - Vector2.zero).magnitude;
+        Vector2 heroViewport = Camera.main.WorldToViewportPoint(HeroController.singleton.transform.position);
+        float heroDistance = (heroViewport - Vector2.zero).magnitude;
+        Vector2 chatViewport = Camera.main.WorldToViewportPoint(myChat.transform.position);
+        float chatDistance = (chatViewport - Vector2.zero).magnitude;
 
         // True when the hero is nearer the viewport's bottom-left corner. The farmer bubble then
         // takes the left offset and the partner the right.
-        return vector1M > vector2M ? false : true;
+        return heroDistance > chatDistance ? false : true;
     }
 }

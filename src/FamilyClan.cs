@@ -119,11 +119,11 @@ public class FamilyClan : SentimentClan
     {
         // Refused while talking. Also refused when re-targeting the same non-ground goal; ground
         // goals can always be re-clicked.
-        bool resonance = true;
+        bool accepted = true;
 
         if (meTalk)
         {
-            resonance = false;
+            accepted = false;
         }
 
         if (myGoal != null)
@@ -132,12 +132,12 @@ public class FamilyClan : SentimentClan
             {
                 if (myGoal.GetInstanceID() == _goal.GetInstanceID())
                 {
-                    resonance = false;
+                    accepted = false;
                 }
             }
         }
 
-        if (resonance)
+        if (accepted)
         {
             myGoal = _goal;
             // _mouse matters only for ground-genus goals.
@@ -150,8 +150,8 @@ public class FamilyClan : SentimentClan
             AssignPath();
         }
 
-        Debug.Log("Assigned "+_goal.name+" to "+name+". "+resonance);
-        return resonance;
+        Debug.Log("Assigned "+_goal.name+" to "+name+". "+accepted);
+        return accepted;
     }
 
     private void PerformActivity()

@@ -169,7 +169,7 @@ public class MouseController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This method produces the sound, animation, particles or other efferation style effect of performing an action.
+	/// This method produces the sound, animation, particles or other effect of performing an action.
 	/// </summary>
 	/// <param name="_genus">The goal genus of what was selected.</param>
 	void ClickEffect(GoalClan.GoalGenus _genus)
@@ -179,10 +179,10 @@ public class MouseController : MonoBehaviour
 			case GoalClan.GoalGenus.ground:
 			{
 				// EFFECT: Particle flash where the player clicked.
-				GameObject efferation = Instantiate(particleGround, position, Quaternion.identity);
+				GameObject effect = Instantiate(particleGround, position, Quaternion.identity);
 				// The particle object is removed after 3 seconds so repeated clicks do not
 				// accumulate objects.
-				Destroy(efferation, 3);
+				Destroy(effect, 3);
 				break;
 			}
 		}
