@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// This controller script manages the mouse cursor and clicking of the player character.
-/// A raycast identifies the user's selection to call a method in the HeroController with the corresponding CitizenGoal.
+/// A raycast identifies the user's selection to call a method in the HeroController with the corresponding GoalClan.
 /// Instantiation of the click effect of the game is handled by this script too.
 /// </summary>
 public class MouseController : MonoBehaviour
@@ -95,7 +95,7 @@ public class MouseController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This method uses raycast object manipulation to call the HeroController to change its CitizenGoal.
+	/// This method uses raycast object manipulation to call the HeroController to change its GoalClan.
 	/// </summary>
 	void MouseClick()
 	{
